@@ -86,4 +86,12 @@ public class CameraMove : MonoBehaviour
             }
         }
     }
+
+    /// <summary>
+    /// Clears the selection.
+    /// </summary>
+    public void Deselect()
+    {
+        selectBlock = null;
+    }
 }

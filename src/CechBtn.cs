@@ -41,11 +41,11 @@ public class CechBtn : MonoBehaviour
         hidePanel.gameObject.SetActive(false);
         if(isToCech == true)
         {
-            CameraCraftController.inst.enabled = true;
+            CameraMove.inst.enabled = true;
         }
         else
         {
-            CameraCraftController.inst.enabled = false;
+            CameraMove.inst.enabled = false;
         }
     }
 }

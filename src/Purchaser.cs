@@ -56,6 +56,7 @@ public class Purchaser : MonoBehaviour, IStoreListener
         {
             foreach (var item in inApps)
             {
+                builder.AddProduct(item.inappIDs.ID, item.inappIDs.type);
                 print(string.Format("[Purchaser] Item {0} has been added to builder", item.name));
             }
         }

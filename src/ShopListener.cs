@@ -37,6 +37,7 @@ public class ShopListener : MonoBehaviour
                 AchievementsManager.AddGold(item.buyCount);
                 break;
             case "RemoveADS":
+                AdsManager.Instance.DisableAds(AdsManager.AdType.ALL, AdsManager.PeriodType.Forever);
                 break;
         }
 

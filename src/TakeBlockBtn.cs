@@ -20,14 +20,14 @@ public class TakeBlockBtn : MonoBehaviour
     {
         // Matching is by name, so pressing the button of the already active prefab clears the
         // choice.
-        if(CraftingController.inst.activeBlock && CraftingController.inst.activeBlock.name.Equals(blockPref.name)) {
-            CraftingController.inst.activeBlock = null;
-            CraftingController.inst.Deselect();
+        if(CameraMove.inst.activeBlock && CameraMove.inst.activeBlock.name.Equals(blockPref.name)) {
+            CameraMove.inst.activeBlock = null;
+            CameraMove.inst.Deselect();
         }
         else
         {
-            CraftingController.inst.activeBlock = blockPref;
-            CraftingController.inst.Deselect();
+            CameraMove.inst.activeBlock = blockPref;
+            CameraMove.inst.Deselect();
         }
     }
 
@@ -37,7 +37,7 @@ public class TakeBlockBtn : MonoBehaviour
     /// </summary>
     void Work()
     {
-        if(CraftingController.inst.activeBlock && CraftingController.inst.activeBlock.name.Equals(blockPref.name)) {
+        if(CameraMove.inst.activeBlock && CameraMove.inst.activeBlock.name.Equals(blockPref.name)) {
             GetComponent<Image>().color = new Color(1,1,1,1);
             GetComponent<Outline>().enabled = true;
         }

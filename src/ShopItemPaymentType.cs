@@ -1,0 +1,8 @@
+public enum ShopItemPaymentType
+{
+    NONE,
+    GOLD,
+    INAPP,
+    SHARING,
+    VIDEOADS
+}
