@@ -34,9 +34,9 @@ namespace Multiplayer
             if (data.ContainsKey(keyName))
                 name = (string)data[keyName];
             if (data.ContainsKey(keyScore))
-                score = (int)(long)data[keyScore];
+                score = Convert.ToInt32(data[keyScore]);
             if (data.ContainsKey(keyLevel))
-                level = (int)(long)data[keyLevel];
+                level = Convert.ToInt32(data[keyLevel]);
            
             UserValidation();
         }

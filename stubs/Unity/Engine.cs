@@ -37,16 +37,18 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
+        public static int frameCount { get; private set; }
         public static float timeScale = 1f;
 
         internal static void Reset()
         {
-            time = deltaTime = unscaledTime = unscaledDeltaTime = 0;
+            time = deltaTime = unscaledTime = unscaledDeltaTime = frameCount = 0;
             timeScale = 1f;
         }
 
         internal static void Advance(float dt)
         {
+            frameCount++;
             unscaledDeltaTime = dt;
             unscaledTime += dt;
             deltaTime = dt * timeScale;

@@ -132,7 +132,7 @@ namespace UnityEngine
             return true;
         }
 
-        internal static IEnumerable<GameObject> LiveObjects()
+        public static IEnumerable<GameObject> LiveObjects()
         {
             return scene.Where(g => !g.destroyed);
         }
@@ -220,7 +220,7 @@ namespace UnityEngine
             catch (TargetInvocationException e)
             {
                 // As in Unity, a script's exception is logged and the frame goes on.
-                Debug.LogError(e.InnerException);
+                Debug.LogError(e.InnerException.GetType().Name + " in " + c.GetType().Name + "." + name + ": " + e.InnerException.Message);
             }
         }
     }

@@ -161,7 +161,7 @@ namespace UnityEngine
         static float Wrap(float a)
         {
             a = (float)Math.Round(a, 4) % 360f;
-            return a < 0 ? a + 360f : a;
+            return a < 0 ? a + 360f : a + 0f;
         }
 
         public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
