@@ -1,6 +1,6 @@
 // Stand-ins for the Facebook SDK (Facebook.Unity), the Twitter plug-in (namespace Twitter) and
 // Android local notifications: they print what would be shared, posted or scheduled and answer
-// from their input; an empty text or PIN fails.
+// from their input; an empty tweet or PIN fails.
 using System;
 using UnityEngine;
 
@@ -22,11 +22,11 @@ namespace Facebook.Unity
             public string Error { get; set; }
         }
 
+        /// <summary>The player confirms the share dialog, so the share succeeds.</summary>
         public static void ShareLink(Uri contentURL, string contentTitle, string contentDescription, Uri photoURL, FacebookDelegate<IShareResult> callback)
         {
-            bool empty = string.IsNullOrEmpty(contentTitle);
-            Debug.Log(empty ? "[Facebook] nothing to share" : "[Facebook] shared: " + contentTitle);
-            if (callback != null) callback(new ShareResult { Error = empty ? "Nothing to share" : null });
+            Debug.Log("[Facebook] shared: " + contentTitle);
+            if (callback != null) callback(new ShareResult());
         }
     }
 }
