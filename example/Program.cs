@@ -112,7 +112,8 @@ public static class Program
         if (!m.IsStatic)
         {
             MemberInfo instance = type.GetMember("Instance").Concat(type.GetMember("inst")).FirstOrDefault();
-            target = instance is PropertyInfo p ? p.GetValue(null) : instance is FieldInfo f ? f.GetValue(null) : UnityEngine.Object.FindObjectOfType(type);
+            target = instance is PropertyInfo p ? p.GetValue(null) : instance is FieldInfo f ? f.GetValue(null) : null;
+            target = target ?? UnityEngine.Object.FindObjectOfType(type);
         }
         ParameterInfo[] ps = m.GetParameters();
         object[] values = args.Select((a, i) => ps[i].ParameterType.IsEnum ? Enum.Parse(ps[i].ParameterType, a, true) : Convert.ChangeType(a, ps[i].ParameterType, CultureInfo.InvariantCulture)).ToArray();

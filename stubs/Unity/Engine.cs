@@ -19,16 +19,12 @@ namespace UnityEngine
 
     public enum SystemLanguage
     {
-        English,
-        Russian
+        English
     }
 
     public enum KeyCode
     {
-        None,
-        Escape,
-        Return,
-        Space
+        Escape
     }
 
     public static class Time
@@ -163,11 +159,6 @@ namespace UnityEngine
         public static bool HasKey(string key)
         {
             return values.ContainsKey(key);
-        }
-
-        public static void DeleteAll()
-        {
-            values.Clear();
         }
 
         public static int GetInt(string key, int defaultValue = 0)

@@ -206,11 +206,6 @@ namespace UnityEngine
 
         public Transform transform { get; internal set; }
 
-        public GameObject gameObject
-        {
-            get { return this; }
-        }
-
         public bool activeSelf
         {
             get { return active; }
@@ -449,11 +444,6 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction call)
         {
             calls.Add(call);
-        }
-
-        public void RemoveAllListeners()
-        {
-            calls.Clear();
         }
 
         public void Invoke()
