@@ -101,7 +101,7 @@ namespace UnityEngine
             Time.Advance(dt);
             foreach (Component c in Behaviours().Where(c => !c.started).ToArray())
             {
-                if (c.Dead || !c.Enabled || !c.gameObject.activeInHierarchy || c.started) continue;
+                if (c.Dead || !c.Enabled || !c.gameObject.activeInHierarchy) continue;
                 c.started = true;
                 Call(c, "Start");
             }
