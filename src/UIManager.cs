@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public static class UIManager
 {
-    private static List<Canvas> open = new List<Canvas>();
+    private static List<Canvas> stack = new List<Canvas>();
     private static int removedFrame = -1;
 
     /// <summary>
@@ -18,15 +18,16 @@ public static class UIManager
     {
         get
         {
-            open.RemoveAll(x => x == null);
-            return open;
+            stack.RemoveAll(x => x == null);
+            return stack;
         }
     }
 
     public static void SetToFront(Canvas canvas)
     {
-        windows.Remove(canvas);
-        windows.Add(canvas);
+        List<Canvas> open = windows;
+        open.Remove(canvas);
+        open.Add(canvas);
         for (int i = 0; i < open.Count; i++)
         {
             open[i].sortingOrder = i + 1;
@@ -35,18 +36,20 @@ public static class UIManager
 
     public static bool isTopWindow(Canvas canvas)
     {
-        return removedFrame != Time.frameCount && windows.Count > 0 && windows[windows.Count - 1] == canvas;
+        List<Canvas> open = windows;
+        return removedFrame != Time.frameCount && open.Count > 0 && open[open.Count - 1] == canvas;
     }
 
     public static void Remove(Canvas canvas)
     {
-        if (!windows.Remove(canvas))
+        List<Canvas> open = windows;
+        if (!open.Remove(canvas))
         {
             return;
         }
 
         removedFrame = Time.frameCount;
-        if (windows.Count == 0)
+        if (open.Count == 0)
         {
             AppInfo.Instance.Pause = false;
         }
