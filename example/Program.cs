@@ -101,24 +101,41 @@ public static class Program
         return found[n - 1];
     }
 
-    /// <summary>A public call that other game code would make: static, or on the scene's instance.</summary>
+    /// <summary>
+    /// A public call that other game code would make, or a public field it sets: static, or on the
+    /// scene's instance. Parameters left out take their defaults.
+    /// </summary>
     static void Call(string what, string rest)
     {
         int dot = what.LastIndexOf('.');
         Type type = typeof(ShopUI).Assembly.GetType(what.Substring(0, dot), true);
         string[] args = rest.Length == 0 ? new string[0] : rest.Split(' ');
-        MethodInfo m = type.GetMethods().First(x => x.Name == what.Substring(dot + 1) && x.GetParameters().Length == args.Length);
+        FieldInfo field = type.GetField(what.Substring(dot + 1));
+        MethodInfo m = field != null ? null : type.GetMethods().First(x => x.Name == what.Substring(dot + 1) && x.GetParameters().Length >= args.Length && x.GetParameters().Skip(args.Length).All(p => p.HasDefaultValue));
         object target = null;
-        if (!m.IsStatic)
+        if (!(field != null ? field.IsStatic : m.IsStatic))
         {
             MemberInfo instance = type.GetMember("Instance").Concat(type.GetMember("inst")).FirstOrDefault();
             target = instance is PropertyInfo p ? p.GetValue(null) : instance is FieldInfo f ? f.GetValue(null) : null;
             target = target ?? UnityEngine.Object.FindObjectOfType(type);
         }
+        if (field != null)
+        {
+            field.SetValue(target, Value(args[0], field.FieldType));
+            return;
+        }
         ParameterInfo[] ps = m.GetParameters();
-        object[] values = args.Select((a, i) => ps[i].ParameterType.IsEnum ? Enum.Parse(ps[i].ParameterType, a, true) : Convert.ChangeType(a, ps[i].ParameterType, CultureInfo.InvariantCulture)).ToArray();
+        object[] values = ps.Select((p, i) => i < args.Length ? Value(args[i], p.ParameterType) : Type.Missing).ToArray();
         object result = m.Invoke(target, values);
         if (m.ReturnType != typeof(void)) Console.WriteLine(result);
+    }
+
+    /// <summary>An argument's text as the type it is given to: enums, TimeSpan, bool, numbers, text.</summary>
+    static object Value(string text, Type type)
+    {
+        if (type.IsEnum) return Enum.Parse(type, text, true);
+        if (type == typeof(TimeSpan)) return TimeSpan.Parse(text, CultureInfo.InvariantCulture);
+        return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
     }
 
     static void Show(Transform t)

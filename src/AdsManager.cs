@@ -470,6 +470,10 @@ public class AdsManager : MonoBehaviour
         {
             // A new AppLovin interstitial is preloaded after each one closes.
             AppLovin.PreloadInterstitial();
+            if (exitAds)
+            {
+                Application.Quit();
+            }
         }
         else if (ev.Contains("LOADEDINTER") || String.Equals(ev, "LOADINTERFAILED"))
         {

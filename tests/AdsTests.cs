@@ -16,6 +16,7 @@ public class AdsTests
             Assert.Contains("[StartApp]", play.Run("wait 2", "call AdsManager.ShowInterstitial"));
             Assert.Contains("[AdBuddiz] interstitial shown", play.Run("wait 2", "call AdsManager.ShowInterstitial"));
             Assert.Contains("[AppLovin] interstitial shown", play.Run("wait 2", "call AdsManager.ShowInterstitial"));
+            Assert.False(EngineHost.QuitRequested);
         }
     }
 
@@ -36,17 +37,14 @@ public class AdsTests
     {
         using (var play = new Play())
         {
-            AdsManager.Instance.DisableAds(AdsManager.AdType.Interstitial, AdsManager.PeriodType.Day);
-            AdsManager.Instance.DisableAds(AdsManager.AdType.Banner, AdsManager.PeriodType.Session);
+            Assert.Contains("hidden", play.Run("call AdsManager.DisableAds Interstitial Day", "call AdsManager.DisableAds Banner Custom 00:00:05"));
             Assert.Equal("", play.Run("wait 3", "call AdsManager.ShowInterstitial"));
         }
         using (var play = new Play(keepPrefs: true))
         {
             Assert.Contains("[AdMob] banner", play.Output);
             Assert.False(AdsManager.Instance.showAds);
-            AdsManager.Instance.DisableAds(AdsManager.AdType.Banner, AdsManager.PeriodType.Week);
-            AdsManager.Instance.EnabledAds(AdsManager.AdType.Interstitial);
-            Assert.Contains("[AppLovin]", play.Run("call AdsManager.ShowInterstitial"));
+            Assert.Contains("[AppLovin]", play.Run("call AdsManager.DisableAds Banner Week", "call AdsManager.EnabledAds Interstitial", "call AdsManager.ShowInterstitial"));
         }
         using (var play = new Play(keepPrefs: true))
         {
@@ -59,10 +57,7 @@ public class AdsTests
     {
         using (var play = new Play())
         {
-            AdsManager.Instance.exitAds = true;
-            play.Run("call AdsManager.ShowInterstitial", "wait 2");
-            Assert.False(EngineHost.QuitRequested);
-            play.Run("call AdsManager.ShowInterstitial");
+            Assert.Contains("[AppLovin]", play.Run("call AdsManager.exitAds true", "call AdsManager.ShowInterstitial"));
             Assert.True(EngineHost.QuitRequested);
         }
     }

@@ -24,6 +24,8 @@ public sealed class Play : IDisposable
         {
             typeof(Purchaser).GetField(f, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
+        // The ad manager leaves one of its two AdBuddiz subscriptions behind when destroyed.
+        typeof(AdBuddizManager).GetField("didHideAd", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         UnityPurchasing.testPays = false;
         Console.SetOut(output);
         EngineHost.Begin(platform);
