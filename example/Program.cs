@@ -109,9 +109,10 @@ public static class Program
     {
         int dot = what.LastIndexOf('.');
         Type type = typeof(ShopUI).Assembly.GetType(what.Substring(0, dot), true);
+        string name = what.Substring(dot + 1);
         string[] args = rest.Length == 0 ? new string[0] : rest.Split(' ');
-        FieldInfo field = type.GetField(what.Substring(dot + 1));
-        MethodInfo m = field != null ? null : type.GetMethods().First(x => x.Name == what.Substring(dot + 1) && x.GetParameters().Length >= args.Length && x.GetParameters().Skip(args.Length).All(p => p.HasDefaultValue));
+        FieldInfo field = type.GetField(name);
+        MethodInfo m = field != null ? null : type.GetMethods().First(x => x.Name == name && x.GetParameters().Length >= args.Length && x.GetParameters().Skip(args.Length).All(p => p.HasDefaultValue));
         object target = null;
         if (!(field != null ? field.IsStatic : m.IsStatic))
         {
