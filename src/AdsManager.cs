@@ -1,5 +1,6 @@
 using GoogleMobileAds.Api;
 using System;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.Advertisements;
 
@@ -147,7 +148,9 @@ public class AdsManager : MonoBehaviour
         AdBuddizBinding.SetAndroidPublisherKey(AdbuddizIdANDROID);
         AdBuddizBinding.SetIOSPublisherKey(AdbuddizIdIOS);
 
-        // Also subscribed in OnEnable, so this handler can run twice per hidden ad.
+        // OnEnable subscribed already; taking that off first keeps one subscription, which
+        // OnDisable removes.
+        AdBuddizManager.didHideAd -= DidHideAd;
         AdBuddizManager.didHideAd += DidHideAd;
         AdBuddizBinding.RewardedVideo.Fetch();
 
@@ -234,10 +237,17 @@ public class AdsManager : MonoBehaviour
         {
             bannerView.Show();
         }
+        else
+        {
+            // No banner was requested at Start while the banner was opted out.
+            RequestAdMobBanner();
+        }
+        SaveTimeDisableAds(keyDisableTimeBanner, DateTime.Now);
     }
     void SetEnableInterstitial()
     {
         showAds = true;
+        SaveTimeDisableAds(keyDisableTimeInter, DateTime.Now);
     }
     void SetDisableBanner(TimeSpan customPeriod = default(TimeSpan))
     {
@@ -254,15 +264,20 @@ public class AdsManager : MonoBehaviour
     }
     void SaveTimeDisableAds(string key, DateTime endTime)
     {
-        // Stored with the current culture format and read back by DateTime.Parse in the same
-        // format.
-        PlayerPrefs.SetString(key, endTime.ToString());
+        // Stored in the round-trip format, which reads back the same under any culture.
+        PlayerPrefs.SetString(key, endTime.ToString("o"));
         PlayerPrefs.Save();
     }
     DateTime LoadTimeDisableAds(string key)
     {
-        // A missing key defaults to now, meaning no opt-out.
-        DateTime loadTimeDisable = DateTime.Parse(PlayerPrefs.GetString(key, DateTime.Now.ToString()));
+        // A missing key defaults to now, meaning no opt-out. A time saved by an earlier version in
+        // the culture's format is read in that format.
+        string saved = PlayerPrefs.GetString(key, DateTime.Now.ToString("o"));
+        DateTime loadTimeDisable;
+        if (!DateTime.TryParse(saved, CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out loadTimeDisable))
+        {
+            loadTimeDisable = DateTime.Parse(saved);
+        }
         return loadTimeDisable;
     }
 

@@ -71,7 +71,7 @@ public class CameraMove : MonoBehaviour
                 {
                     // The new block goes one unit out along the hit face normal from the hit
                     // block's centre, with an identity rotation.
-                    selectBlock = Instantiate(activeBlock, hit.collider.transform.position + hit.normal, new Quaternion());
+                    selectBlock = Instantiate(activeBlock, hit.collider.transform.position + hit.normal, Quaternion.identity);
                     // Parenting to the DriverBlock makes it part of the car, which delete and turn
                     // require.
                     selectBlock.SetParent(FindObjectOfType<DriverBlock>().transform);

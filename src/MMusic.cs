@@ -73,7 +73,11 @@ public class MMusic : MonoBehaviour
 
     private void OnDestroy()
     {
-        musics.Remove(name);
+        // Only the registered object of that name takes its entry with it.
+        if ((MMusic)musics[name] == this)
+        {
+            musics.Remove(name);
+        }
     }
 
 }

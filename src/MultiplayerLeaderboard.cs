@@ -28,7 +28,7 @@ public class MultiplayerLeaderboard : MonoBehaviour
 
         // currentUsers is indexed as 100 entries in ascending order, so index 99 is rank 1 and
         // rank is 100 minus the index. The neighbour rows read currentPosition-2 to
-        // currentPosition+2, so the position must lie in 2..97 or the list indexer throws.
+        // currentPosition+2; a row with no such neighbour keeps the prefab's texts.
         int totalPlayers = 100;
         List<User> currentUsers = Multiplayer.Users.Instance.currentUsers;
         int currentPosition = Multiplayer.Users.Instance.GetCurrentPositionRealPlayer();
@@ -179,6 +179,8 @@ public class MultiplayerLeaderboard : MonoBehaviour
 			
             foreach (Text item in itemList)
             {
+                if (currentPosition + 2 >= totalPlayers)
+                    break;
                 Debug.Log("item" + item);
                 Debug.Log("name:" + item.name);
                 if (item.name == "Nick")                    
@@ -208,6 +210,8 @@ public class MultiplayerLeaderboard : MonoBehaviour
 			
             foreach (Text item in itemList)
             {
+                if (currentPosition + 1 >= totalPlayers)
+                    break;
                 Debug.Log("item" + item);
                 Debug.Log("name:" + item.name);
                 if (item.name == "Nick")                    
@@ -267,6 +271,8 @@ public class MultiplayerLeaderboard : MonoBehaviour
 
             foreach (Text item in itemList)
             {
+                if (currentPosition - 1 < 0)
+                    break;
                 Debug.Log("item" + item);
                 Debug.Log("name:" + item.name);
                 if (item.name == "Nick")
@@ -295,6 +301,8 @@ public class MultiplayerLeaderboard : MonoBehaviour
 
             foreach (Text item in itemList)
             {
+                if (currentPosition - 2 < 0)
+                    break;
                 Debug.Log("item" + item);
                 Debug.Log("name:" + item.name);
                 if (item.name == "Nick")

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -33,13 +34,16 @@ public class AdsTests
     }
 
     [Fact]
-    public void OptOutPeriodsAreKeptAndHonouredAtTheNextStart()
+    public void OptOutPeriodsAreKeptAndHonouredAtTheNextStartUnderAnyCulture()
     {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         using (var play = new Play())
         {
             Assert.Contains("hidden", play.Run("call AdsManager.DisableAds Interstitial Day", "call AdsManager.DisableAds Banner Custom 00:00:05"));
             Assert.Equal("", play.Run("wait 3", "call AdsManager.ShowInterstitial"));
         }
+        CultureInfo.CurrentCulture = culture;
         using (var play = new Play(keepPrefs: true))
         {
             Assert.Contains("[AdMob] banner", play.Output);
@@ -49,6 +53,12 @@ public class AdsTests
         using (var play = new Play(keepPrefs: true))
         {
             Assert.DoesNotContain("[AdMob] banner", play.Output);
+            Assert.True(AdsManager.Instance.showAds);
+            Assert.Contains("[AdMob] banner", play.Run("call AdsManager.EnabledAds Banner"));
+        }
+        using (var play = new Play(keepPrefs: true))
+        {
+            Assert.Contains("[AdMob] banner", play.Output);
         }
     }
 

@@ -24,7 +24,7 @@ public sealed class Play : IDisposable
         {
             typeof(Purchaser).GetField(f, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
-        // The ad manager leaves one of its two AdBuddiz subscriptions behind when destroyed.
+        // A new process starts with no AdBuddiz subscriber; the last run's ad manager is never destroyed.
         typeof(AdBuddizManager).GetField("didHideAd", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         UnityPurchasing.testPays = false;
         Console.SetOut(output);

@@ -81,18 +81,17 @@ public class SocialTests
             Assert.StartsWith("<color=\"lime\">1.", rows[0]);
             Assert.StartsWith("3.", rows[2]);
             Assert.Equal("...", rows[3]);
-            Assert.Equal(new[] { "96.", "97.", "<color=\"red\">98.Player</color>", "99.", "100." }, rows.Skip(4).Select(r => r.StartsWith("96.") || r.StartsWith("97.") || r.StartsWith("99.") || r.StartsWith("100.") ? r.Substring(0, r.IndexOf('.') + 1) : r));
+            Assert.Equal(new[] { "98.", "99.", "<color=\"red\">100.Player</color>", "", "" }, rows.Skip(4).Select(r => r.StartsWith("98.") || r.StartsWith("99.") ? r.Substring(0, 3) : r));
             int[] scores = Multiplayer.Users.Instance.currentUsers.Where(u => u.name != "Player").Select(u => u.score).ToArray();
             Assert.Equal(scores.OrderBy(s => s), scores);
-            Assert.Equal(2, Multiplayer.Users.Instance.GetCurrentPositionRealPlayer());
+            Assert.Equal(0, Multiplayer.Users.Instance.GetCurrentPositionRealPlayer());
             Multiplayer.Users.Instance.ChangeTop(Multiplayer.Users.Period.DAY);
             Assert.Equal(scores, Multiplayer.Users.Instance.currentUsers.Where(u => u.name != "Player").Select(u => u.score));
             play.Run("key Escape");
             PlayerPrefs.SetInt("Score", 1000000);
             PlayerPrefs.SetString("NickName", "Ace");
             play.Run("click Leaderboard");
-            Assert.Equal("3.Ace", Rows()[2]);
-            Assert.Equal("<color=\"red\">3.Ace</color>", Rows()[6]);
+            Assert.Equal(new[] { "<color=\"lime\">1.Ace</color>", "", "", "<color=\"red\">1.Ace</color>" }, Rows().Where((r, i) => i == 0 || i == 4 || i == 5 || i == 6));
         }
     }
 

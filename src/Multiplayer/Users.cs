@@ -62,9 +62,8 @@ namespace Multiplayer
             }
             users.Sort((a, b) => a.score.CompareTo(b.score));
 
-            // The player goes after the opponents with a lower score, kept within 2..97 so the
-            // leaderboard's rows around it exist.
-            currentPosition = Mathf.Clamp(users.FindAll(x => x.score < ScoreRealUser).Count, 2, TOTAL - 3);
+            // The player goes after the opponents with a lower score.
+            currentPosition = users.FindAll(x => x.score < ScoreRealUser).Count;
             users.Insert(currentPosition, new User(NickNameRealUser, ScoreRealUser, LevelRealUser));
             currentUsers = users;
         }
