@@ -120,7 +120,7 @@ public class SharingUI : MonoBehaviour
             Close();
         }
 
-        loginButton.GetComponentInChildren<Text>().text = Sharing.TwitterUserName.Length > 0 ? Sharing.TwitterUserName : loginButtonText;
+        loginButton.GetComponentInChildren<Text>(true).text = Sharing.TwitterUserName.Length > 0 ? Sharing.TwitterUserName : loginButtonText;
     }
 
     private void UpdateFBButton(Facebook.Unity.IShareResult result)

@@ -28,7 +28,7 @@ public class SocialTests
             Assert.True(Play.Active("MainPanel") && Play.Get<Image>("TwitterComplete").enabled);
             play.Run("click Twitter");
             Assert.False(Play.Active("TwitterPanel"));
-            play.Run("key Escape");
+            Assert.DoesNotContain("Error", play.Run("key Escape"));
             Assert.False(Play.Active("SharingPanel"));
             Assert.Equal(1f, Time.timeScale);
         }
