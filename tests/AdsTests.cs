@@ -38,12 +38,18 @@ public class AdsTests
     {
         CultureInfo culture = CultureInfo.CurrentCulture;
         CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-        using (var play = new Play())
+        try
         {
-            Assert.Contains("hidden", play.Run("call AdsManager.DisableAds Interstitial Day", "call AdsManager.DisableAds Banner Custom 00:00:05"));
-            Assert.Equal("", play.Run("wait 3", "call AdsManager.ShowInterstitial"));
+            using (var play = new Play())
+            {
+                Assert.Contains("hidden", play.Run("call AdsManager.DisableAds Interstitial Day", "call AdsManager.DisableAds Banner Custom 00:00:05"));
+                Assert.Equal("", play.Run("wait 3", "call AdsManager.ShowInterstitial"));
+            }
         }
-        CultureInfo.CurrentCulture = culture;
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
         using (var play = new Play(keepPrefs: true))
         {
             Assert.Contains("[AdMob] banner", play.Output);
