@@ -328,7 +328,7 @@ public class AdsManager : MonoBehaviour
         {
             admobInterShown = true;
             // A new AdMob interstitial is requested after showing or after a failed check, since
-            // one interstitial shows once.
+            // one interstitial shows once; the old one is released on close or before the new request.
             if (interstitial.IsLoaded())
             {
                 interstitial.Show();//ADMOB INTER-----------------------------
@@ -337,6 +337,7 @@ public class AdsManager : MonoBehaviour
             }
             else
             {
+                interstitial.Destroy();
                 RequestAdmobInter();
             }
         }
@@ -528,6 +529,8 @@ public class AdsManager : MonoBehaviour
     //ADMOB---------------------
     public void HandleInterstitialClosed(object sender, EventArgs args)
     {
+        // The closed interstitial is released here, since a new one has replaced it.
+        ((InterstitialAd)sender).Destroy();
         if (exitAds)
         {
             Application.Quit();

@@ -116,6 +116,12 @@ namespace GoogleMobileAds.Api
             Debug.Log("[AdMob] interstitial " + id + " shown");
             if (OnAdClosed != null) OnAdClosed(this, EventArgs.Empty);
         }
+
+        public void Destroy()
+        {
+            loaded = false;
+            Debug.Log("[AdMob] interstitial " + id + " destroyed");
+        }
     }
 }
 
