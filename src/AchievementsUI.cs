@@ -19,11 +19,11 @@ public class AchievementsUI : MonoBehaviour
         {
             if (instance == null)
             {
-                var Instances = FindObjectOfType<AchievementsUI>();
+                var found = FindObjectOfType<AchievementsUI>();
 
-                if (Instances != null)
+                if (found != null)
                 {
-                    instance = Instances;
+                    instance = found;
                 }
                 else
                 {

@@ -54,11 +54,11 @@ public class SharingUI : MonoBehaviour
         {
             if (instance == null)
             {
-                var Instances = FindObjectOfType<SharingUI>();
+                var found = FindObjectOfType<SharingUI>();
 
-                if (Instances != null)
+                if (found != null)
                 {
-                    instance = Instances;
+                    instance = found;
                 }
                 else
                 {

@@ -32,11 +32,11 @@ public class ShopUI : MonoBehaviour
         {
             if (instance == null)
             {
-                var Instances = FindObjectOfType<ShopUI>();
+                var found = FindObjectOfType<ShopUI>();
 
-                if (Instances != null)
+                if (found != null)
                 {
-                    instance = Instances;
+                    instance = found;
                 }
                 else
                 {
@@ -111,13 +111,13 @@ public class ShopUI : MonoBehaviour
         currentGold.text = AchievementsManager.CurrentGold.ToString();
 
         // Cleanup
-        var childs = itemsContainer.GetComponentsInChildren<ShopItemButton>();
+        var children = itemsContainer.GetComponentsInChildren<ShopItemButton>();
 
-        if (childs.Length > 0)
+        if (children.Length > 0)
         {
-            for (int i = 0; i < childs.Length; i++)
+            for (int i = 0; i < children.Length; i++)
             {
-                Destroy(childs[i].gameObject);
+                Destroy(children[i].gameObject);
             }
         }
 
