@@ -19,9 +19,9 @@ public class MMusic : MonoBehaviour
             //set volume audio source
             if (musics != null)
             {
-                foreach (MMusic audioSource in musics.Values)
+                foreach (MMusic music in musics.Values)
                 {
-                    audioSource.GetComponent<AudioSource>().volume = _volume;
+                    music.GetComponent<AudioSource>().volume = _volume;
                 }
             }
         }

@@ -76,14 +76,14 @@ public class SharingUI : MonoBehaviour
 
     #region Methods
 
-    private void ChangeState(SHARING_STATE STATE)
+    private void ChangeState(SHARING_STATE state)
     {
-        this.STATE = STATE;
+        this.STATE = state;
 
-        mainPanel.transform.gameObject.SetActive(STATE == SHARING_STATE.MAIN);
-        twitterPanel.transform.gameObject.SetActive(STATE == SHARING_STATE.TWITTER);
+        mainPanel.transform.gameObject.SetActive(state == SHARING_STATE.MAIN);
+        twitterPanel.transform.gameObject.SetActive(state == SHARING_STATE.TWITTER);
         
-        switch (STATE)
+        switch (state)
         {
             case SHARING_STATE.MAIN:
                 UpdateFBButton(null);

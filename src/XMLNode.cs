@@ -26,7 +26,7 @@ public class XMLNode : Hashtable
         string[] _route = path.Split(new char[] { '>'});
 
         XMLNode _node = this;
-        XMLNodeList _root = null;
+        XMLNodeList _list = null;
 
         bool _searchinglist = false;
 
@@ -36,7 +36,7 @@ public class XMLNode : Hashtable
 
             if (_searchinglist)
             {
-                _node = (XMLNode)_root[int.Parse(_route[i])];
+                _node = (XMLNode)_list[int.Parse(_route[i])];
                 _obj = _node;
                 _searchinglist = false;
             }
@@ -46,7 +46,7 @@ public class XMLNode : Hashtable
 
                 if (_obj is ArrayList)
                 {//arraylist
-                    _root = (XMLNodeList)((ArrayList)_obj);
+                    _list = (XMLNodeList)((ArrayList)_obj);
                     _searchinglist = true;
                     continue;
                 }
@@ -60,7 +60,7 @@ public class XMLNode : Hashtable
 
         if (_searchinglist)
         {
-            return _root;
+            return _list;
         }
         
         return _node;
