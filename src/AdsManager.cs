@@ -29,7 +29,7 @@ public class AdsManager : MonoBehaviour
     bool admobInterShown;
     bool unityadsInterShown;
     bool adbuddizInterShown;
-    bool applovingInterShown;
+    bool appLovinInterShown;
     bool startappShown;
 
     public bool showAds = true;
@@ -67,7 +67,7 @@ public class AdsManager : MonoBehaviour
     /// Reward callback; it is cleared after one call or on failure so it fires at most once.
     /// </summary>
     public delegate void RewardedVideoDelegate();
-    AdsManager.RewardedVideoDelegate rewarededVideoComplete;
+    AdsManager.RewardedVideoDelegate rewardedVideoComplete;
 
     void Awake()
     {
@@ -127,16 +127,16 @@ public class AdsManager : MonoBehaviour
         StartApp.StartAppWrapper.loadAd();//-------------------
 
         //AdMob -----
-        TimeSpan diferentTime = (LoadTimeDisableAds(keyDisableTimeBanner) - DateTime.Now);
+        TimeSpan timeLeftBanner = (LoadTimeDisableAds(keyDisableTimeBanner) - DateTime.Now);
         // The banner is requested only when its opt-out ends within 10 seconds, or has passed or
         // was never saved.
-        if (diferentTime.TotalSeconds < 10)
+        if (timeLeftBanner.TotalSeconds < 10)
         {
             RequestAdMobBanner();
         }
-        TimeSpan diferentTimeI = LoadTimeDisableAds(keyDisableTimeInter) - DateTime.Now;
+        TimeSpan timeLeftInter = LoadTimeDisableAds(keyDisableTimeInter) - DateTime.Now;
         // A saved interstitial opt-out more than 10 seconds ahead keeps interstitials off.
-        if (diferentTimeI.TotalSeconds >= 10)
+        if (timeLeftInter.TotalSeconds >= 10)
         {
             showAds = false;
         }
@@ -301,9 +301,9 @@ public class AdsManager : MonoBehaviour
         // Each network is tried once per round in order AppLovin, Unity Ads, AdMob, StartApp,
         // AdBuddiz; its flag is set even when it has nothing ready, so the next call goes on to
         // the next network.
-        if (!applovingInterShown)
+        if (!appLovinInterShown)
         {
-            applovingInterShown = true;
+            appLovinInterShown = true;
             if (AppLovin.HasPreloadedInterstitial())
             {
                 AppLovin.ShowInterstitial();//APPLOVING INTER-----------------------------
@@ -365,7 +365,7 @@ public class AdsManager : MonoBehaviour
         admobInterShown = false;
         unityadsInterShown = false;
         adbuddizInterShown = false;
-        applovingInterShown = false;
+        appLovinInterShown = false;
         startappShown = false;
     }
 
@@ -375,7 +375,7 @@ public class AdsManager : MonoBehaviour
     /// </summary>
     public void ShowRewardedVideo(RewardedVideoDelegate complete)
     {
-        rewarededVideoComplete = complete;
+        rewardedVideoComplete = complete;
 
         if (AppLovin.IsIncentInterstitialReady())
         {
@@ -552,22 +552,22 @@ public class AdsManager : MonoBehaviour
 
     void DidFail(String adBuddizRewardedVideo)
     {
-        rewarededVideoComplete = null;
+        rewardedVideoComplete = null;
     }
 
     void DidNotComplete()
     {
-        rewarededVideoComplete = null;
+        rewardedVideoComplete = null;
     }
 
     void DidComplete()
     {
-        if (rewarededVideoComplete != null)
+        if (rewardedVideoComplete != null)
         {
             // The field is cleared before calling, so a callback that starts another rewarded
             // video keeps its new callback.
-            RewardedVideoDelegate temp = rewarededVideoComplete;
-            rewarededVideoComplete = null;
+            RewardedVideoDelegate temp = rewardedVideoComplete;
+            rewardedVideoComplete = null;
             temp();
         }
     }
