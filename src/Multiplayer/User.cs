@@ -46,7 +46,7 @@ namespace Multiplayer
             if (string.IsNullOrEmpty(name))
                 throw new Exception("invalid name");
             if (score < 0)
-                throw new Exception("invalid scope");
+                throw new Exception("invalid score");
             if (level < 0)
                 throw new Exception("invalid level");
         }
