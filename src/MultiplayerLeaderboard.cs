@@ -60,7 +60,7 @@ public class MultiplayerLeaderboard : MonoBehaviour
                     item.text = "<color=\"lime\">" + currentUsers[totalPlayers-1].level + "</color>";
                 if (item.name == "Score")
                     item.text = "<color=\"lime\">" + currentUsers[totalPlayers-1].score + "</color>";
-                item.transform.localScale = item.transform.localScale = newscoreObj1.transform.localScale = new Vector3(1, 1, 1);
+                item.transform.localScale = newscoreObj1.transform.localScale = new Vector3(1, 1, 1);
             }
 
             // SetParent adds the row as the last sibling, so creation order is the row order under
@@ -91,7 +91,7 @@ public class MultiplayerLeaderboard : MonoBehaviour
                     item.text = "<color=\"yellow\">" + currentUsers[totalPlayers-2].level + "</color>";
                 if (item.name == "Score")
                     item.text = "<color=\"yellow\">" + currentUsers[totalPlayers-2].score + "</color>";
-                item.transform.localScale = item.transform.localScale = newscoreObj2.transform.localScale = new Vector3(1, 1, 1);
+                item.transform.localScale = newscoreObj2.transform.localScale = new Vector3(1, 1, 1);
             }
 
             newscoreObj2.transform.SetParent(textTable.transform);
@@ -121,7 +121,7 @@ public class MultiplayerLeaderboard : MonoBehaviour
                 if (item.name == "Score")
                     item.text = "" + currentUsers[totalPlayers-3].score;
                 
-                item.transform.localScale = item.transform.localScale = newscoreObj3.transform.localScale = new Vector3(1, 1, 1);
+                item.transform.localScale = newscoreObj3.transform.localScale = new Vector3(1, 1, 1);
             }
 
             newscoreObj3.transform.SetParent(textTable.transform);
@@ -159,7 +159,7 @@ public class MultiplayerLeaderboard : MonoBehaviour
                 {
                     item.text = "";
                 }
-                item.transform.localScale = item.transform.localScale = newscoreObj4.transform.localScale = new Vector3(1, 1, 1);
+                item.transform.localScale = newscoreObj4.transform.localScale = new Vector3(1, 1, 1);
             }
             newscoreObj4.transform.SetParent(textTable.transform);
         }
@@ -184,12 +184,12 @@ public class MultiplayerLeaderboard : MonoBehaviour
                 Debug.Log("item" + item);
                 Debug.Log("name:" + item.name);
                 if (item.name == "Nick")                    
-                    item.text = ((100-currentPosition-2)).ToString() + "." + currentUsers[currentPosition+2].name;
+                    item.text = (totalPlayers-currentPosition-2).ToString() + "." + currentUsers[currentPosition+2].name;
                 if (item.name == "Levels")                    
                     item.text = currentUsers[currentPosition+2].level.ToString();
                 if (item.name == "Score")                    
                     item.text = currentUsers[currentPosition+2].score.ToString();
-                item.transform.localScale = item.transform.localScale = newscoreObj5.transform.localScale = new Vector3(1, 1, 1);
+                item.transform.localScale = newscoreObj5.transform.localScale = new Vector3(1, 1, 1);
             }
 
             newscoreObj5.transform.SetParent(textTable.transform);
@@ -215,12 +215,12 @@ public class MultiplayerLeaderboard : MonoBehaviour
                 Debug.Log("item" + item);
                 Debug.Log("name:" + item.name);
                 if (item.name == "Nick")                    
-                    item.text = (100-currentPosition-1).ToString()+"." + currentUsers[currentPosition+1].name;
+                    item.text = (totalPlayers-currentPosition-1).ToString()+"." + currentUsers[currentPosition+1].name;
                 if (item.name == "Levels")                    
                     item.text = currentUsers[currentPosition+1].level.ToString();
                 if (item.name == "Score")                    
                     item.text = currentUsers[currentPosition+1].score.ToString();
-                item.transform.localScale = item.transform.localScale = newscoreObj6.transform.localScale = new Vector3(1, 1, 1);
+                item.transform.localScale = newscoreObj6.transform.localScale = new Vector3(1, 1, 1);
             }
 			
             newscoreObj6.transform.SetParent(textTable.transform);
@@ -245,12 +245,12 @@ public class MultiplayerLeaderboard : MonoBehaviour
                 // The player's own row uses the stored nick, score and level of the real player,
                 // not the list entry at currentPosition.
                 if (item.name == "Nick")
-                    item.text = "<color=\"red\">" + (100-currentPosition).ToString()+"." + userName + "</color>";
+                    item.text = "<color=\"red\">" + (totalPlayers-currentPosition).ToString()+"." + userName + "</color>";
                 if (item.name == "Levels")
                     item.text = "<color=\"red\">" + userLevel + "</color>";
                 if (item.name == "Score")
                     item.text = "<color=\"red\">" + userScore + "</color>";
-                item.transform.localScale = item.transform.localScale = newscoreObj7.transform.localScale = new Vector3(1, 1, 1);
+                item.transform.localScale = newscoreObj7.transform.localScale = new Vector3(1, 1, 1);
             }
 
             newscoreObj7.transform.SetParent(textTable.transform);
@@ -276,12 +276,12 @@ public class MultiplayerLeaderboard : MonoBehaviour
                 Debug.Log("item" + item);
                 Debug.Log("name:" + item.name);
                 if (item.name == "Nick")
-                    item.text = (100-currentPosition+1).ToString() +"."+ currentUsers[currentPosition-1].name;
+                    item.text = (totalPlayers-currentPosition+1).ToString() +"."+ currentUsers[currentPosition-1].name;
                 if (item.name == "Levels")
                     item.text = ""+currentUsers[currentPosition-1].level;
                 if (item.name == "Score")
                     item.text = "" + currentUsers[ currentPosition-1].score;
-                item.transform.localScale = item.transform.localScale = newscoreObj8.transform.localScale = new Vector3(1, 1, 1);
+                item.transform.localScale = newscoreObj8.transform.localScale = new Vector3(1, 1, 1);
             }
 
             newscoreObj8.transform.SetParent(textTable.transform);
@@ -306,12 +306,12 @@ public class MultiplayerLeaderboard : MonoBehaviour
                 Debug.Log("item" + item);
                 Debug.Log("name:" + item.name);
                 if (item.name == "Nick")
-                    item.text = (100-currentPosition+2).ToString() +"."+ currentUsers[currentPosition - 2].name;
+                    item.text = (totalPlayers-currentPosition+2).ToString() +"."+ currentUsers[currentPosition - 2].name;
                 if (item.name == "Levels")
                     item.text = ""+currentUsers[currentPosition - 2].level;
                 if (item.name == "Score")
                     item.text = "" + currentUsers[currentPosition - 2].score;
-                item.transform.localScale = item.transform.localScale = newscoreObj9.transform.localScale = new Vector3(1, 1, 1);
+                item.transform.localScale = newscoreObj9.transform.localScale = new Vector3(1, 1, 1);
             }
 
             newscoreObj9.transform.SetParent(textTable.transform);
