@@ -65,7 +65,7 @@ public class Achievement
     {
         get
         {
-            return UnityEngine.PlayerPrefs.GetInt("AchReward_" + this.id, 0) == 0 ? false : true;
+            return UnityEngine.PlayerPrefs.GetInt("AchReward_" + this.id, 0) != 0;
         }
         set
         {

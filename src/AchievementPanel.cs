@@ -71,7 +71,7 @@ public class AchievementPanel : MonoBehaviour, IPointerClickHandler
         {
             // Progress over target; 3 of 10 gives 0.3. Float division means a zero target raises
             // no exception.
-            progressImage.fillAmount = (((float)ach.CurrentProgress) / ((float)ach.MaxProgress));
+            progressImage.fillAmount = (float)ach.CurrentProgress / ach.MaxProgress;
         }
 	}
 

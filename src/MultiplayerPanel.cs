@@ -52,8 +52,7 @@ public class MultiplayerPanel : MonoBehaviour
 
             if (prefab != null)
             {
-                MultiplayerPanel newWindow = Instantiate(prefab) as MultiplayerPanel;
-                Instance = newWindow;
+                Instance = Instantiate(prefab);
             }
             else
             {

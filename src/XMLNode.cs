@@ -46,7 +46,7 @@ public class XMLNode : Hashtable
 
                 if (_obj is ArrayList)
                 {//arraylist
-                    _list = (XMLNodeList)((ArrayList)_obj);
+                    _list = (XMLNodeList)_obj;
                     _searchinglist = true;
                     continue;
                 }
