@@ -157,11 +157,8 @@ public class AdsManager : MonoBehaviour
         AdBuddizBinding.CacheAds();//--------
 
         // UnityAds -----
-        string appID = string.Empty;
         // The Android id is used on every platform.
-        appID = UnityAdsIdANDROID;
-
-        Advertisement.Initialize(appID, false);
+        Advertisement.Initialize(UnityAdsIdANDROID, false);
     }
 
     /// <summary>
@@ -406,18 +403,15 @@ public class AdsManager : MonoBehaviour
     //ADMOB---------------------
     void RequestAdMobBanner()
     {
-        string bannerId = AdMobBannerIdANDROID;
-
-        bannerView = new BannerView(bannerId, AdSize.Banner, AdPosition.Bottom);
+        bannerView = new BannerView(AdMobBannerIdANDROID, AdSize.Banner, AdPosition.Bottom);
         // Create an empty ad request.
         bannerView.LoadAd(createAdRequest());
     }
     //ADMOB---------------------
     void RequestAdmobInter()
     {
-        string interId = AdMobInterstitialIdANDROID;
         // A new object with its own close handler replaces the old one on each request.
-        interstitial = new InterstitialAd(interId);
+        interstitial = new InterstitialAd(AdMobInterstitialIdANDROID);
         interstitial.OnAdClosed += HandleInterstitialClosed;
         interstitial.LoadAd(createAdRequest());
     }

@@ -5,9 +5,7 @@ public class XMLNodeList : ArrayList
     //Извлекает последний элимент с удалением его из списка
     public XMLNode Pop()
     {
-        XMLNode _node = null;
-
-        _node = (XMLNode)this[this.Count - 1];
+        XMLNode _node = (XMLNode)this[this.Count - 1];
         this.Remove(_node);
 
         return _node;

@@ -53,14 +53,12 @@ namespace Multiplayer
 
         public Dictionary<string, object> ToDictionary()
         {
-            Dictionary<string, object> result = new Dictionary<string, object>
+            return new Dictionary<string, object>
             {
                 {keyName, name},
                 {keyScore,score},
                 {keyLevel,level}
             };
-
-            return result;
         }
     }
 }
