@@ -27,7 +27,7 @@ public static class CarSerializator
 
             Vector3 p = block.transform.localPosition;
             Quaternion r = block.transform.localRotation;
-            blocks.Add(string.Join(";", block.name.Replace("(Clone)", ""), F(p.x), F(p.y), F(p.z), F(r.x), F(r.y), F(r.z), F(r.w)));
+            blocks.Add(string.Join(";", block.name.Replace("(Clone)", ""), FormatNumber(p.x), FormatNumber(p.y), FormatNumber(p.z), FormatNumber(r.x), FormatNumber(r.y), FormatNumber(r.z), FormatNumber(r.w)));
         }
         PlayerPrefs.SetString(KEY, string.Join("|", blocks.ToArray()));
         PlayerPrefs.Save();
@@ -39,26 +39,26 @@ public static class CarSerializator
         car.name = ROOT_PREFAB;
         foreach (string line in PlayerPrefs.GetString(KEY).Split('|'))
         {
-            string[] v = line.Split(';');
-            if (v.Length < 8)
+            string[] fields = line.Split(';');
+            if (fields.Length < 8)
             {
                 continue;
             }
 
-            GameObject block = Object.Instantiate(Resources.Load<GameObject>(v[0]));
-            block.name = v[0];
+            GameObject block = Object.Instantiate(Resources.Load<GameObject>(fields[0]));
+            block.name = fields[0];
             block.transform.SetParent(car.transform, false);
-            block.transform.localPosition = new Vector3(P(v[1]), P(v[2]), P(v[3]));
-            block.transform.localRotation = new Quaternion(P(v[4]), P(v[5]), P(v[6]), P(v[7]));
+            block.transform.localPosition = new Vector3(ParseNumber(fields[1]), ParseNumber(fields[2]), ParseNumber(fields[3]));
+            block.transform.localRotation = new Quaternion(ParseNumber(fields[4]), ParseNumber(fields[5]), ParseNumber(fields[6]), ParseNumber(fields[7]));
         }
     }
 
-    private static string F(float value)
+    private static string FormatNumber(float value)
     {
         return value.ToString("R", CultureInfo.InvariantCulture);
     }
 
-    private static float P(string value)
+    private static float ParseNumber(string value)
     {
         return float.Parse(value, CultureInfo.InvariantCulture);
     }
